@@ -976,8 +976,15 @@ namespace GraphicalScoreReport
                 strmWriter.Close();
 
                 // The finished file is opened with its associated program once it has been
-                // written.
-                Process.Start(strHtmlFile);
+                // written. On Unix it is handed to xdg-open, which finds that program.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    Process.Start("xdg-open", "\"" + strHtmlFile.Replace('\\', '/') + "\"");
+                }
+                else
+                {
+                    Process.Start(strHtmlFile);
+                }
             }
              
 
