@@ -534,13 +534,14 @@ namespace GraphicalScoreReport
                 strRes += ", [Phone], [Email]";
             }
             // When bFilterAllTests is set, the filter uses the full test list in TestsBk, while
-            // the columns selected above still come from the current Tests. Tests is restored
-            // before returning.
+            // the columns selected above still come from the current Tests. The full list gets the
+            // same name prefix for the query, and Tests is restored before returning.
             TestInfo[] TestsBkBk = null;
             if (bFilterAllTests)
             {
                 TestsBkBk = Tests;
                 Tests = TestsBk;
+                AddTestNamePrefix();
             }
 
             strRes += " from ";
@@ -628,6 +629,7 @@ namespace GraphicalScoreReport
             
             if (bFilterAllTests && TestsBkBk != null)
             {
+                RemoveTestNamePrefix();
                 Tests = TestsBkBk;
             }
             return strRes;

@@ -77,10 +77,21 @@ namespace GraphicalScoreReport.Tests
             return texts;
         }
 
+        // Each start of the program is a new process, so Form1's static fields begin at their first values.
+        private static readonly Dictionary<FieldInfo, object> Statics = typeof(Form1)
+            .GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).ToDictionary(f => f, f => f.GetValue(null));
+
+        public static void ResetStatics()
+        {
+            foreach (var field in Statics) field.Key.SetValue(null, field.Value);
+        }
+
+        // Opens and shows Form1 as Program does, after the constructor has run.
         public static Form1 Open(string app, string dir, List<string> messages = null)
         {
             Form1 form = null;
-            List<string> texts = Run(() => form = new Form1(app, "T", dir));
+            ResetStatics();
+            List<string> texts = Run(() => { form = new Form1(app, "T", dir); form.Show(); });
             if (messages != null) messages.AddRange(texts);
             return form;
         }
@@ -105,7 +116,12 @@ namespace GraphicalScoreReport.Tests
             return form.Chart().Series[series].Points.First(p => p.AxisLabel == name).YValues[0];
         }
 
-        public static List<string> Click(this Form1 form, string name)
+        public static List<string> Choose(this Form1 form, string report)
+        {
+            return Run(() => form.Get<ComboBox>("ReportsCombo").SelectedItem = report);
+        }
+
+        public static List<string> Toggle(this Form1 form, string name)
         {
             return Run(() => { var c = form.Controls[name]; if (c is CheckBox) ((CheckBox)c).Checked = !((CheckBox)c).Checked; else ((Button)c).PerformClick(); });
         }
