@@ -48,7 +48,7 @@ namespace GraphicalScoreReport.Tests
         public static List<string> Run(Action action, Action<Form1> whenShown = null)
         {
             var texts = new List<string>();
-            var seen = new HashSet<Form>();
+            var seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
