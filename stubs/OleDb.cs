@@ -14,15 +14,15 @@ namespace System.Data.OleDb
 {
     public class OleDbConnection
     {
-        public string ConnectionString;
-        public bool IsOpen;
+        internal string ConnectionString;
+        internal bool IsOpen;
 
         public OleDbConnection(string connectionString)
         {
             ConnectionString = connectionString;
         }
 
-        public string DataSource
+        internal string DataSource
         {
             get { return (string)new DbConnectionStringBuilder { ConnectionString = ConnectionString }["Data Source"]; }
         }
@@ -44,7 +44,7 @@ namespace System.Data.OleDb
         private static readonly Regex Query = new Regex(@"^\s*Select\s+(?<columns>.+?)\s+from\s+\[(?<file>[^\]]+)\](\s+where\s+(?<where>.+))?\s*$",
             RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
-        public string CommandText;
+        internal string CommandText;
         public OleDbConnection Connection;
 
         public OleDbCommand(string commandText, OleDbConnection connection)
