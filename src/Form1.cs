@@ -365,6 +365,7 @@ namespace GraphicalScoreReport
             }
             catch (System.Exception ex)
             {
+                con.Close();
                 ErrReadingDataFile(ex.Message);
                 bFatalError = true;
             }
@@ -440,6 +441,7 @@ namespace GraphicalScoreReport
             }
             catch (System.Exception ex)
             {
+                con.Close();
                 System.Windows.Forms.MessageBox.Show("Error reading data. Row:" + nRecord.ToString() + " - " + strName + ".\r\n\r\n" + ex.Message.ToString(), strApp);
             }
         }
@@ -505,6 +507,7 @@ namespace GraphicalScoreReport
             }
             catch (System.Exception ex)
             {
+                con.Close();
                 System.Windows.Forms.MessageBox.Show("Error reading data. Row:" + nRecord.ToString() + " - " + strName + ".\r\n\r\n" + ex.Message.ToString(), strApp);
             }
  
@@ -1187,7 +1190,7 @@ namespace GraphicalScoreReport
                 bHasWeight = false;
                 arrLines = File.ReadAllLines(strOneFil);
 
-                // A file with only one line leaves Tests unset and still returns true.
+                // A file with no test lines is an error, as Tests would be left unset.
                 if (arrLines.Length > 1)
                 {
                     arrLine1 = arrLines[0].Split('\t');
@@ -1265,6 +1268,11 @@ namespace GraphicalScoreReport
                     // The per-type cutoff counts are taken from the full test list before any
                     // report narrows Tests.
                     CheckAllModuleScoreCutoffs();
+                }
+                else
+                {
+                    ErrReadingDataFile("");
+                    return false;
                 }
             }
             catch (Exception)
@@ -1569,17 +1577,19 @@ namespace GraphicalScoreReport
                 strImages.Add(strFile);
                 return strImages.Count;
             }
-            // Point 0 and the last point are taken to be cutoff bars, so they are not counted as
-            // candidates when splitting the chart into pages.
-            int NumberOfRecrodsLeft = chart1.Series[0].Points.Count - 2;  //pt[0] and last point are cutoff bars
+            // Point 0 and the last point are cutoff bars, unless the report removed them (T-Score),
+            // so they are not counted as candidates when splitting the chart into pages.
+            int nCutoffBars = (chart1.Series[0].Points[0].AxisLabel == strCutoffName) ? 2 : 0;
+            int NumberOfRecrodsLeft = chart1.Series[0].Points.Count - nCutoffBars;  //pt[0] and last point, if cutoff bars
             int nPointRead = 0;
-            int nStart = 1;
+            int nStart = nCutoffBars / 2;
 
             // Each pass renders one image and returns how many candidate bars it used. A return of
             // 0 or less ends the loop, so a page that adds no candidates cannot loop forever.
             while (nPointRead < NumberOfRecrodsLeft)
             {
                 int nBarsReadNow = CreateMultiChartImageFiles(nStart);
+                chart2.Dispose();
                 if (nBarsReadNow <= 0) break;
                 nPointRead += nBarsReadNow;
                 nStart += nBarsReadNow;
@@ -1593,6 +1603,7 @@ namespace GraphicalScoreReport
         {
             int nSeries = chart1.Series.Count;
             int nPoints = chart1.Series[0].Points.Count;
+            int nCutoffBars = (chart1.Series[0].Points[0].AxisLabel == strCutoffName) ? 2 : 0;
             int TotalRecCanFillAPage = nMaxCandidatesPerPage; ;
             // The first page holds fewer bars (30) than later pages (42) to leave room for the
             // report heading.
@@ -1613,21 +1624,22 @@ namespace GraphicalScoreReport
                 chart2.Series.Add(seriess[iTest]);
 
                 // Each page begins with chart1's point 0, the cutoff bar, so every image shows the
-                // cutoff for comparison.
-                seriess[iTest].Points.Add(chart1.Series[iTest].Points[0]); //cutoff score bar
-                nRecord = 1;
+                // cutoff for comparison. A chart without cutoff bars has none to add.
+                if (nCutoffBars > 0) seriess[iTest].Points.Add(chart1.Series[iTest].Points[0]); //cutoff score bar
+                nRecord = nCutoffBars / 2;
                 // j starts at 1 and stops before TotalRecCanFillAPage - 1, which leaves two slots
                 // for the cutoff bars. A first page with 30 slots takes 28 candidates and a later
-                // page takes 40. The i < nPoints - 1 test stops before the trailing cutoff point.
-                for (int i = iStart, j = 1; (j < TotalRecCanFillAPage - 1) && (i < nPoints - 1); j++)
+                // page takes 40. The i < nPoints - nCutoffBars / 2 test stops before the trailing
+                // cutoff point, if any.
+                for (int i = iStart, j = 1; (j < TotalRecCanFillAPage - 1) && (i < nPoints - nCutoffBars / 2); j++)
                 {
                     seriess[iTest].Points.Add(chart1.Series[iTest].Points[i]);
                     i += 1;
                     nRecord += 1;
                 }
                 // The leading cutoff point (index 0) is added again at the end of each page.
-                seriess[iTest].Points.Add(chart1.Series[iTest].Points[0]);    //cutoff score bar
-                nRecord += 1;
+                if (nCutoffBars > 0) seriess[iTest].Points.Add(chart1.Series[iTest].Points[0]);    //cutoff score bar
+                nRecord += nCutoffBars / 2;
             }
 
             // Every page shares chart1's Y maximum, so bar lengths are comparable from page to
@@ -1657,9 +1669,9 @@ namespace GraphicalScoreReport
             chart2.SaveAsImage(strFile, ChartImageFormat.Png);
             strImages.Add(strFile);
 
-            // The two cutoff points are subtracted so the caller advances only by the number of
-            // candidates.
-            return chart2.Series[0].Points.Count - 2;  //remove two Cutoff points
+            // The two cutoff points, if any, are subtracted so the caller advances only by the
+            // number of candidates.
+            return chart2.Series[0].Points.Count - nCutoffBars;  //remove two Cutoff points
         }
 
         private void CheckSmes_CheckedChanged(object sender, EventArgs e)

@@ -64,6 +64,7 @@ namespace GraphicalScoreReport.Tests
         [InlineData("T\t4\r\nA\t%\t50\r\n1B\tWPM\t43\r\nC\tKPH\t6000")]
         [InlineData("Other\t3\r\nA\t%\t50\r\n1B\tWPM\t43\r\nC\tKPH\t6000")]
         [InlineData("T\t3\r\nA\t%\tfifty\r\n1B\tWPM\t43\r\nC\tKPH\t6000")]
+        [InlineData("T\t3")]
         public void AMalformedInfoFileIsReportedAndLeavesTheControlsDisabled(string info)
         {
             var messages = new List<string>();

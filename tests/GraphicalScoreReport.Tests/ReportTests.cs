@@ -1,7 +1,9 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using Dundas.Charting.WinControl;
 using Xunit;
 using static GraphicalScoreReport.Tests.Harness;
 
@@ -72,7 +74,8 @@ namespace GraphicalScoreReport.Tests
         [Fact]
         public void ViewReportSplitsMoreThanFortyBarsIntoPages()
         {
-            string dir = Folder(csv: Csv(Enumerable.Range(1, 45).Select(i => "\"Cand, " + i + "\"," + (50 + i) + ",50,7000,0,N,,,50,60,7000").ToArray()));
+            string csv = Csv(Enumerable.Range(1, 45).Select(i => "\"Cand, " + i + "\"," + (50 + i) + ",50,7000,0,N,,,50,60,7000").ToArray());
+            string dir = Folder(csv: csv);
             Form1 form = Open("OPAC", dir);
 
             Assert.Empty(form.Toggle("button2"));
@@ -80,6 +83,12 @@ namespace GraphicalScoreReport.Tests
             Assert.Equal(2, Regex.Matches(html, "<img").Count);
             Assert.True(File.Exists(Path.Combine(dir, "chart2.png")));
             Assert.Contains("<td class=\"CellNum\">45</td>", html);
+
+            // The T-Score report has no cutoff bars: the last page ends with the last candidate.
+            form = Open("CritiCall", Folder(csv: csv));
+            Assert.Empty(form.Toggle("button2"));
+            var page = (Chart)typeof(Form1).GetField("chart2", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            Assert.Equal(form.Names().Skip(28), page.Series[0].Points.Select(p => p.AxisLabel));
         }
 
         [Fact]
