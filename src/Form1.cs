@@ -18,7 +18,7 @@ namespace GraphicalScoreReport
     public class Form1 : Form
     {
         #region variables_and_properties
-        public static bool bDeleteDataFilewOnExist = true;
+        public static bool bDeleteDataFileOnExit = true;
         private static string strCutoffName = "Cutoff";
         private static bool bChartOnly = true;
         private static bool bGridOnly = false;
@@ -33,7 +33,7 @@ namespace GraphicalScoreReport
         private static int nMinBarsForDoubleCutoffBars = 7;
 
 
-        private int nTotalCutof;
+        private int nTotalCutoff;
         private int nImageCount;
 
         private int nDeCutoff = 0;
@@ -687,8 +687,8 @@ namespace GraphicalScoreReport
         }
         private void ConfigMultiTests(ref Chart chart)
         {
-            // nTotalCutof must be computed by CalcCompositeCutoff before this runs.
-            int nCutoff = nTotalCutof;
+            // nTotalCutoff must be computed by CalcCompositeCutoff before this runs.
+            int nCutoff = nTotalCutoff;
             //all settings in this method will NOT change when data are sorted
 
             chart.ChartAreas["Default"].AxisX.Reverse = true;
@@ -1311,9 +1311,9 @@ namespace GraphicalScoreReport
             }
             // Adding 0.5 before the int cast rounds half up for non-negative totals, so a sum of
             // 149.5 becomes 150.
-            nTotalCutof = (int)(dYearYear + 0.5);
+            nTotalCutoff = (int)(dYearYear + 0.5);
 
-            return nTotalCutof;
+            return nTotalCutoff;
         }
 
         //each "test" for MultiTests is a series
@@ -1580,13 +1580,13 @@ namespace GraphicalScoreReport
             // Point 0 and the last point are cutoff bars, unless the report removed them (T-Score),
             // so they are not counted as candidates when splitting the chart into pages.
             int nCutoffBars = (chart1.Series[0].Points[0].AxisLabel == strCutoffName) ? 2 : 0;
-            int NumberOfRecrodsLeft = chart1.Series[0].Points.Count - nCutoffBars;  //pt[0] and last point, if cutoff bars
+            int NumberOfRecordsLeft = chart1.Series[0].Points.Count - nCutoffBars;  //pt[0] and last point, if cutoff bars
             int nPointRead = 0;
             int nStart = nCutoffBars / 2;
 
             // Each pass renders one image and returns how many candidate bars it used. A return of
             // 0 or less ends the loop, so a page that adds no candidates cannot loop forever.
-            while (nPointRead < NumberOfRecrodsLeft)
+            while (nPointRead < NumberOfRecordsLeft)
             {
                 int nBarsReadNow = CreateMultiChartImageFiles(nStart);
                 chart2.Dispose();
@@ -1761,7 +1761,7 @@ namespace GraphicalScoreReport
         {
             // The data and report files are deleted on close only when the static flag is set.
             // Delete errors are ignored so the form still closes.
-            if (!bDeleteDataFilewOnExist)
+            if (!bDeleteDataFileOnExit)
             {
                 Close();
                 return;
@@ -2416,24 +2416,24 @@ namespace GraphicalScoreReport
             chart.Legends["Default"].Position.Auto = true;
         }
 
-        private void ResizeChart(ref Chart chart, int pxLegenHeight)
+        private void ResizeChart(ref Chart chart, int pxLegendHeight)
         {
             // The chart area takes the whole control so the inner plot position can be set in
             // exact percentages.
             chart.ChartAreas[0].Position.Auto = false;
             chart.ChartAreas[0].Position = new ElementPosition(0, 0, 100, 100);
 
-            if (pxLegenHeight == 0)
+            if (pxLegendHeight == 0)
             {
-                pxLegenHeight = 75;
+                pxLegendHeight = 75;
             }
-            // The inner plot leaves 150 px on the left for candidate names and pxLegenHeight at
+            // The inner plot leaves 150 px on the left for candidate names and pxLegendHeight at
             // the bottom for the legend.
-            ElementPosition ep = CalculatePosition(150, 10, 10, pxLegenHeight);
+            ElementPosition ep = CalculatePosition(150, 10, 10, pxLegendHeight);
             chart.ChartAreas[0].InnerPlotPosition = ep;
             chart.ChartAreas[0].InnerPlotPosition.Auto = false;
 
-            ep = CalculatePosition(150, 10, 10, pxLegenHeight - 20);
+            ep = CalculatePosition(150, 10, 10, pxLegendHeight - 20);
             // The legend starts where the plot area ends and takes the remaining height in
             // percent.
             ElementPosition ep1 = new ElementPosition(ep.X, ep.Height,

@@ -66,11 +66,11 @@ namespace GraphicalScoreReport
             }
             else if (args[0] == "xaxbBCGdebug")
             {
-                Form1.bDeleteDataFilewOnExist = false;
+                Form1.bDeleteDataFileOnExit = false;
             }
             else
             {
-                Form1.bDeleteDataFilewOnExist = true;
+                Form1.bDeleteDataFileOnExit = true;
             }
 
             try

@@ -31,7 +31,7 @@ namespace GraphicalScoreReport.Tests
         {
             string dir = Folder();
             Assert.Empty(Main(new[] { "xaxbDORVANEX", "OPAC", "T", dir }, f => f.Get<Button>("button1").PerformClick()));
-            Assert.True(Form1.bDeleteDataFilewOnExist);
+            Assert.True(Form1.bDeleteDataFileOnExit);
             Assert.False(Directory.Exists(dir));
         }
 
@@ -40,7 +40,7 @@ namespace GraphicalScoreReport.Tests
         {
             string dir = Folder();
             Assert.Empty(Main(new[] { "xaxbBCGdebug", "OPAC", "T", dir }, f => f.Get<Button>("button1").PerformClick()));
-            Assert.False(Form1.bDeleteDataFilewOnExist);
+            Assert.False(Form1.bDeleteDataFileOnExit);
             Assert.True(File.Exists(Path.Combine(dir, "T.csv")));
         }
     }
