@@ -91,7 +91,7 @@ namespace GraphicalScoreReport
         private string strGroupScoreType = "";
         private TestBarColor[] BarColorsSaved;
 
-        private int xyz = 0;
+        private int nTableRowsWritten = 0;
 
         private Chart chart2;
 
@@ -352,8 +352,8 @@ namespace GraphicalScoreReport
             string strCmnd = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + dir + ";Extended Properties=\"Text;HDR=Yes;FMT=CSVDelimited\""; // HDR="Yes" says to use column names from the first row, by default it’s set to "No"
             OleDbConnection con = new OleDbConnection(strCmnd);
 
-            bool bSkipSkip = GetTScoreForeFilter();
-            string strSql = MakeQueryString(file, true, bSkipSkip);
+            bool bFilterAllTests = GetTScoreForeFilter();
+            string strSql = MakeQueryString(file, true, bFilterAllTests);
             try
             {
                 OleDbCommand sel = new OleDbCommand(strSql, con);
@@ -383,13 +383,13 @@ namespace GraphicalScoreReport
             
             // The weighted file is read with no pass filter, so it returns every row. The flags
             // are put back straight away so the next query keeps the user's choice.
-            bool b4 = bWantAllPassing;
-            bool b5 = bWantNotAllPassing;
+            bool bWantAllPassingSaved = bWantAllPassing;
+            bool bWantNotAllPassingSaved = bWantNotAllPassing;
             bWantAllPassing = true;
             bWantNotAllPassing = true;
             string strSql = MakeQueryString(file, true, false);
-            bWantAllPassing = b4;
-            bWantNotAllPassing = b5;
+            bWantAllPassing = bWantAllPassingSaved;
+            bWantNotAllPassing = bWantNotAllPassingSaved;
 
             int nSeries = chart1.Series.Count;
             if (nSeries <= 0) return;   //should not happen
@@ -454,8 +454,8 @@ namespace GraphicalScoreReport
             bHasEmail = false;
             string strCmnd = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + dir + ";Extended Properties=\"Text;HDR=Yes;FMT=CSVDelimited\""; // HDR="Yes" says to use column names from the first row, by default it’s set to "No"
             OleDbConnection con = new OleDbConnection(strCmnd);
-            bool bSkipSkip = GetTScoreForeFilter();
-            string strSql = MakeQueryString(file, false, bSkipSkip);
+            bool bFilterAllTests = GetTScoreForeFilter();
+            string strSql = MakeQueryString(file, false, bFilterAllTests);
 
             int nSeries = chart1.Series.Count;
             if (nSeries <= 0) return;   //should not happen
@@ -640,10 +640,10 @@ namespace GraphicalScoreReport
 
         private bool GetDataHeaderCsv()
         {
-            string strOneFil = strDataFolder + "\\" + strDataFileName;
+            string strDataFile = strDataFolder + "\\" + strDataFileName;
             try
             {
-                strDataHeader = File.ReadAllLines(strOneFil);
+                strDataHeader = File.ReadAllLines(strDataFile);
             }
             catch (Exception ex)
             {
@@ -970,7 +970,7 @@ namespace GraphicalScoreReport
                         }
                         strmWriter.Write("</td>");
                         strmWriter.WriteLine("</tr>");
-                        xyz++;
+                        nTableRowsWritten++;
                     }
                     strmWriter.WriteLine("</table>");
                 }
@@ -1146,10 +1146,10 @@ namespace GraphicalScoreReport
 
         private bool ReadTestInfo()
         {
-            string strOneFil = strDataFolder + "\\" + strAutoTestInfoFile;
+            string strInfoFile = strDataFolder + "\\" + strAutoTestInfoFile;
             try
             {
-                if (!System.IO.File.Exists(strOneFil))
+                if (!System.IO.File.Exists(strInfoFile))
                 {
 
                     // The info file may still be being written when the form opens. The code polls
@@ -1166,7 +1166,7 @@ namespace GraphicalScoreReport
                         // message.
                         if (CheckDotNetRequirement())
                         {
-                            ErrFileNotFound(strOneFil);
+                            ErrFileNotFound(strInfoFile);
                         }
                         return false;
                     }
@@ -1188,7 +1188,7 @@ namespace GraphicalScoreReport
             try
             {
                 bHasWeight = false;
-                arrLines = File.ReadAllLines(strOneFil);
+                arrLines = File.ReadAllLines(strInfoFile);
 
                 // A file with no test lines is an error, as Tests would be left unset.
                 if (arrLines.Length > 1)
@@ -1285,33 +1285,33 @@ namespace GraphicalScoreReport
 
         private int CalcCompositeCutoff()
         {
-            double dYearYear = 0;
+            double dTotalCutoff = 0;
             for (int i = 0; i < Tests.Length; i++)
             {
                 if (Tests[i].strScoreType == "%")
                 {
-                    dYearYear += Tests[i].nCutoffScore;
+                    dTotalCutoff += Tests[i].nCutoffScore;
                 }
                 else if (Tests[i].strScoreType == "WPM")
                 {
                     // WPM cutoffs are turned into a percentage of nKbScale before summing. With
                     // the default scale of 86, a cutoff of 43 WPM adds (43 / 86) * 100 = 50.
-                    dYearYear += (((Tests[i].nCutoffScore * 1.0) / nKbScale) * 100);
+                    dTotalCutoff += (((Tests[i].nCutoffScore * 1.0) / nKbScale) * 100);
                 }
                 else if (Tests[i].strScoreType == "KPH")
                 {
                     // KPH cutoffs are turned into a percentage of nDeScale. With the default scale
                     // of 12000, a cutoff of 6000 KPH adds 50.
-                    dYearYear += (((Tests[i].nCutoffScore * 1.0) / nDeScale) * 100);
+                    dTotalCutoff += (((Tests[i].nCutoffScore * 1.0) / nDeScale) * 100);
                 }
                 else
                 {
-                    dYearYear += Tests[i].nCutoffScore;
+                    dTotalCutoff += Tests[i].nCutoffScore;
                 }
             }
             // Adding 0.5 before the int cast rounds half up for non-negative totals, so a sum of
             // 149.5 becomes 150.
-            nTotalCutoff = (int)(dYearYear + 0.5);
+            nTotalCutoff = (int)(dTotalCutoff + 0.5);
 
             return nTotalCutoff;
         }
@@ -1805,11 +1805,11 @@ namespace GraphicalScoreReport
             int nChartSers = chart1.Series.Count;
             for (int j = 0; j < nChartSers; j++)
             {
-                string strChar = chart1.Series[j].Name;
-                if (strChar.Contains(strFieldNameDummyLeading))
+                string strSeriesName = chart1.Series[j].Name;
+                if (strSeriesName.Contains(strFieldNameDummyLeading))
                 {
-                    strChar = strChar.Substring(strFieldNameDummyLeading.Length);
-                    chart1.Series[j].Name = strChar;
+                    strSeriesName = strSeriesName.Substring(strFieldNameDummyLeading.Length);
+                    chart1.Series[j].Name = strSeriesName;
                 }
             }
             RemoveTestNamePrefix();
@@ -2057,8 +2057,8 @@ namespace GraphicalScoreReport
             int nPts = chart.Series[0].Points.Count;
             if ((nPts > 0) && (chart.Series[0].Points[nPts - 1].AxisLabel == strCutoffName))
             {
-                int nLg = chart.Series.Count;
-                for (int i = 0; i < nLg; i++)
+                int nSeries = chart.Series.Count;
+                for (int i = 0; i < nSeries; i++)
                 {
                     chart.Series[i].Points.RemoveAt(nPts - 1);
                 }
@@ -2066,8 +2066,8 @@ namespace GraphicalScoreReport
             nPts = chart.Series[0].Points.Count;
             if ((nPts > 0) && (chart.Series[0].Points[0].AxisLabel == strCutoffName))
             {
-                int nLg = chart.Series.Count;
-                for (int i = 0; i < nLg; i++)
+                int nSeries = chart.Series.Count;
+                for (int i = 0; i < nSeries; i++)
                 {
                     chart.Series[i].Points.RemoveAt(0);
                 }
@@ -2170,9 +2170,9 @@ namespace GraphicalScoreReport
             int n = strFileName.Length;
             for (int i = 0; i < n; i++)
             {
-                bool b2 = Char.IsLetter(strFileName[i]);
-                bool b1 = Char.IsDigit(strFileName[i]);
-                if (b1 || b2)
+                bool bLetter = Char.IsLetter(strFileName[i]);
+                bool bDigit = Char.IsDigit(strFileName[i]);
+                if (bDigit || bLetter)
                     strRes += strFileName[i];
                 else
                     strRes += "_";
