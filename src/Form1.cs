@@ -82,7 +82,7 @@ namespace GraphicalScoreReport
         private string strStyleFile = "RptStyle.txt";
         private string strAutoTestInfoFile = "AutoTestRpt.txt";
 
-        private System.Collections.Generic.List<string> strImages = new System.Collections.Generic.List<string>();
+        private List<string> strImages = new List<string>();
         private string[] strDataHeader;
 
         private TestInfo[] Tests;
@@ -420,7 +420,7 @@ namespace GraphicalScoreReport
                             chart1.Series[Tests[i].strTestName].Points[nRecord].Label = strValueOld;
                             // int.Parse throws on a blank or non-integer cell. The catch below
                             // reports the row number.
-                            chart1.Series[Tests[i].strTestName].Points[nRecord].YValues[0] = (int.Parse(strValue));
+                            chart1.Series[Tests[i].strTestName].Points[nRecord].YValues[0] = int.Parse(strValue);
                         }
                     }
                     else
@@ -442,7 +442,7 @@ namespace GraphicalScoreReport
             catch (System.Exception ex)
             {
                 con.Close();
-                System.Windows.Forms.MessageBox.Show("Error reading data. Row:" + nRecord.ToString() + " - " + strName + ".\r\n\r\n" + ex.Message.ToString(), strApp);
+                System.Windows.Forms.MessageBox.Show("Error reading data. Row:" + nRecord.ToString() + " - " + strName + ".\r\n\r\n" + ex.Message, strApp);
             }
         }
 
@@ -508,7 +508,7 @@ namespace GraphicalScoreReport
             catch (System.Exception ex)
             {
                 con.Close();
-                System.Windows.Forms.MessageBox.Show("Error reading data. Row:" + nRecord.ToString() + " - " + strName + ".\r\n\r\n" + ex.Message.ToString(), strApp);
+                System.Windows.Forms.MessageBox.Show("Error reading data. Row:" + nRecord.ToString() + " - " + strName + ".\r\n\r\n" + ex.Message, strApp);
             }
  
         }
@@ -913,7 +913,7 @@ namespace GraphicalScoreReport
                         if (bWantPhone)
                         {
                             strmWriter.Write("<br>");
-                            string strPhone = (chart1.Series[nLstSrs].Points[i].GetAttribute("Phone"));
+                            string strPhone = chart1.Series[nLstSrs].Points[i].GetAttribute("Phone");
                             if ((strPhone == null) || (strPhone == ""))
                             {
                                 strmWriter.Write("&nbsp;");
@@ -927,7 +927,7 @@ namespace GraphicalScoreReport
                         if (bWantEmail)
                         {
                             strmWriter.Write("<br>");
-                            string strEmail = (chart1.Series[nLstSrs].Points[i].GetAttribute("Email"));
+                            string strEmail = chart1.Series[nLstSrs].Points[i].GetAttribute("Email");
                             if ((strEmail == null) || (strEmail == ""))
                             {
                                 strmWriter.Write("&nbsp;");
@@ -1154,11 +1154,11 @@ namespace GraphicalScoreReport
 
                     // The info file may still be being written when the form opens. The code polls
                     // up to 20 times, 250 ms apart, about 5 seconds in total.
-                    string[] arrFiles = Directory.GetFiles(@strDataFolder, strAutoTestInfoFile);
+                    string[] arrFiles = Directory.GetFiles(strDataFolder, strAutoTestInfoFile);
                     int idx = 20; 
                     while (arrFiles.Length == 0 && idx-- >  0) {
                         Thread.Sleep(250);
-                        arrFiles = Directory.GetFiles(@strDataFolder, strAutoTestInfoFile);
+                        arrFiles = Directory.GetFiles(strDataFolder, strAutoTestInfoFile);
                     }
                     if (0 == arrFiles.Length)   //didnt help to wait 5 sec
                     {
@@ -1572,7 +1572,7 @@ namespace GraphicalScoreReport
             if (nPoints <= nMaxFitInFirstPage)
             {
                 strfil = GetNewImageFileName();
-                strFile = @strDataFolder + "\\" + strfil;
+                strFile = strDataFolder + "\\" + strfil;
                 chart1.SaveAsImage(strFile, ChartImageFormat.Png);
                 strImages.Add(strFile);
                 return strImages.Count;
@@ -1604,7 +1604,7 @@ namespace GraphicalScoreReport
             int nSeries = chart1.Series.Count;
             int nPoints = chart1.Series[0].Points.Count;
             int nCutoffBars = (chart1.Series[0].Points[0].AxisLabel == strCutoffName) ? 2 : 0;
-            int TotalRecCanFillAPage = nMaxCandidatesPerPage; ;
+            int TotalRecCanFillAPage = nMaxCandidatesPerPage;
             // The first page holds fewer bars (30) than later pages (42) to leave room for the
             // report heading.
             if (iStart <= 1)
@@ -1665,7 +1665,7 @@ namespace GraphicalScoreReport
             ConfigMultiTests(ref chart2);
             SetTestBarColor(ref chart2);
             string strfil = GetNewImageFileName();
-            string strFile = @strDataFolder + "\\" + strfil;
+            string strFile = strDataFolder + "\\" + strfil;
             chart2.SaveAsImage(strFile, ChartImageFormat.Png);
             strImages.Add(strFile);
 
@@ -1774,9 +1774,8 @@ namespace GraphicalScoreReport
             {
                 DeleteFiles(true, bHtml, bAll);
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
-                ex.ToString();
             }
             Close();
         }
@@ -1865,7 +1864,7 @@ namespace GraphicalScoreReport
         {
             chart.ChartAreas[0].AxisY.LineColor = Color.Transparent;
             chart.ChartAreas[0].AxisY.LabelStyle.Enabled = false;
-            chart.ChartAreas[0].AxisY.MajorTickMark.Enabled = false; ;
+            chart.ChartAreas[0].AxisY.MajorTickMark.Enabled = false;
         }
         #endregion
 
@@ -2450,8 +2449,8 @@ namespace GraphicalScoreReport
 
         private ElementPosition CalculatePosition(float padL, float padT, float padR, float padB)
         {
-            float PlotAreaWidth = (float)chart1.Width;
-            float PlotAreaHeight = (float)chart1.Height;
+            float PlotAreaWidth = chart1.Width;
+            float PlotAreaHeight = chart1.Height;
 
             // Pixel paddings become percentages of chart1's size. With a width of 758 and a left
             // padding of 150, X is about 19.8%. A zero width or height divides by zero here.

@@ -50,11 +50,11 @@ namespace GraphicalScoreReport
                 // Only the data and library paths have quotes trimmed; the settings path is passed
                 // through unchanged.
                 if (text_data.Contains('"')) {
-                    text_data = text_data.Trim('"');;
+                    text_data = text_data.Trim('"');
                 }
 
                 if (dll_file.Contains('"')) {
-                    dll_file = dll_file.Trim('"');;
+                    dll_file = dll_file.Trim('"');
                 } 
             }
 
@@ -79,11 +79,10 @@ namespace GraphicalScoreReport
                 Application.SetCompatibleTextRenderingDefault(false);
                 Application.Run(new Form1(ini_file, text_data, dll_file));          
             }
-            catch (Exception error)
+            catch (Exception)
             {
                 // Any failure while building or running the form ends with a generic message;
                 // exception details are not shown.
-                error.ToString();                
                 MessageBox.Show("Error loading program." );
             }   
 
