@@ -6,8 +6,8 @@ namespace GraphicalScoreReport
 {
     /// <summary>
     /// Entry point that refuses to start unless the first argument is one of two accepted mode
-    /// flags and four arguments are supplied; the second mode keeps the data file after the window
-    /// closes.
+    /// flags and four arguments are supplied; the second mode keeps the data folder after the
+    /// window closes.
     /// </summary>
     static class Program
     {
@@ -19,9 +19,9 @@ namespace GraphicalScoreReport
         static void Main(string[] args)
         {
             bool bError = false;
-            string ini_file = "";
-            string text_data = "";
-            string dll_file = "";
+            string app_name = "";
+            string auto_test = "";
+            string data_folder = "";
 
             IsDotNetRequirementMet();
 
@@ -36,25 +36,25 @@ namespace GraphicalScoreReport
             {
                             
 
-                // Any other first argument is rejected, but the paths are still read so the debug
-                // check below can rely on args[0].
+                // Any other first argument is rejected, but the arguments are still read so the
+                // debug check below can rely on args[0].
                 if ((args[0] != "xaxbDORVANEX") && (args[0] != "xaxbBCGdebug"))
                 {
                     bError = true;
                 }
 
-                ini_file = args[1];
-                text_data = args[2];
-                dll_file = args[3];
+                app_name = args[1];
+                auto_test = args[2];
+                data_folder = args[3];
             
-                // Only the data and library paths have quotes trimmed; the settings path is passed
-                // through unchanged.
-                if (text_data.Contains('"')) {
-                    text_data = text_data.Trim('"');
+                // Only the AutoTest name and the data folder have quotes trimmed; the app name is
+                // passed through unchanged.
+                if (auto_test.Contains('"')) {
+                    auto_test = auto_test.Trim('"');
                 }
 
-                if (dll_file.Contains('"')) {
-                    dll_file = dll_file.Trim('"');
+                if (data_folder.Contains('"')) {
+                    data_folder = data_folder.Trim('"');
                 } 
             }
 
@@ -77,7 +77,7 @@ namespace GraphicalScoreReport
             {
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
-                Application.Run(new Form1(ini_file, text_data, dll_file));          
+                Application.Run(new Form1(app_name, auto_test, data_folder));          
             }
             catch (Exception)
             {
