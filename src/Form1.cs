@@ -1671,7 +1671,7 @@ namespace GraphicalScoreReport
 
             // The two cutoff points, if any, are subtracted so the caller advances only by the
             // number of candidates.
-            return chart2.Series[0].Points.Count - nCutoffBars;  //remove two Cutoff points
+            return chart2.Series[0].Points.Count - nCutoffBars;  //remove the Cutoff points, if any
         }
 
         private void CheckSmes_CheckedChanged(object sender, EventArgs e)
